@@ -15,6 +15,17 @@ namespace crm_cid
 
         public bool isConnect = false;
 
+        public CID_KT()
+        {
+            strCidID = UserConfig.cid_user;
+            strPass = UserConfig.cid_pass;
+
+            ktbiz = new KTPCBizLib.KTPCBizX();
+            ktbiz.EventConnect += Ktbiz_EventConnect;
+            ktbiz.EventChangePasswd += Ktbiz_EventChangePasswd;
+            ktbiz.EventCID += Ktbiz_EventCID;
+        }
+
         public bool Connect()
         {
             int intResult = ktbiz.Login(1, "<KT_API_KEY>", strCidID, strPass);

@@ -75,7 +75,7 @@ namespace crm_cid
             {30,"30초" },
             {60,"60초" },
             {120,"2분" },
-            {600,"5분" },
+            {300,"5분" },
         };
 
         public static Dictionary<int, string> CrmUrl = new Dictionary<int, string>()

@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Windows.Forms;
@@ -88,7 +89,7 @@ namespace crm_cid
             string result = string.Empty;
             HttpStatusCode resultCode = HttpStatusCode.NotFound;
 
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("https://lannevel.example/json/cid_api.php");
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["ApiUrl"] ?? "https://lannevel.example/json/cid_api.php");
 
             request.Method = "POST";
             request.ContentType = "application/json";
