@@ -37,8 +37,14 @@ namespace crm_cid
                 string strMonthPass = "<KT_PASSWORD_PREFIX>@" + DateTime.Now.ToString("MM");
                 if (strPass != strMonthPass && ktbiz.PasswdChange(strPass, strMonthPass) == 200)
                 {
-                    DbApi.KTPasswordChange(UserConfig.b_code, strMonthPass);
-                    strPass = strMonthPass;
+                    if (DbApi.KTPasswordChange(UserConfig.b_code, strMonthPass))
+                    {
+                        strPass = strMonthPass;
+                    }
+                    else
+                    {
+                        ktbiz.PasswdChange(strMonthPass, strPass);
+                    }
                 }
                 return true;
             }

@@ -97,13 +97,13 @@ namespace crm_cid
 
             data = JsonConvert.SerializeObject(objData);
 
-            using (var streamWriter = new StreamWriter(request.GetRequestStream()))
-            {
-                streamWriter.Write(data);
-            }
-
             try
             {
+                using (var streamWriter = new StreamWriter(request.GetRequestStream()))
+                {
+                    streamWriter.Write(data);
+                }
+
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 
                 ProcessResponse(ref response, out resultCode, out result);
@@ -113,11 +113,11 @@ namespace crm_cid
             {
                 HttpWebResponse errorResponse = (HttpWebResponse)ex.Response;
 
-                if (errorResponse.StatusCode == HttpStatusCode.BadRequest)
+                if (errorResponse?.StatusCode == HttpStatusCode.BadRequest)
                 {
                     ProcessResponse(ref errorResponse, out resultCode, out result);
                 }
-                errorResponse.Close();
+                errorResponse?.Close();
             }
             catch (Exception ex)
             {
@@ -130,7 +130,15 @@ namespace crm_cid
             }
 
 
-            var resultJson = JObject.Parse(result);
+            JObject resultJson;
+            try
+            {
+                resultJson = JObject.Parse(result);
+            }
+            catch (JsonReaderException)
+            {
+                return null;
+            }
 
             switch (resultCode)
             {
@@ -187,7 +195,7 @@ namespace crm_cid
             MemberInfo mInfo = new MemberInfo();
             mInfo.u_num = mInfo.o_num = "0";
 
-            switch (result["result_code"].ToString())
+            switch (result?["result_code"].ToString())
             {
                 case "success":
                     var resultInfo = (JArray)result["result_info"];

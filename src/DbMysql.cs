@@ -113,7 +113,7 @@ namespace crm_cid
 
                 if (command.ExecuteScalar().ToString() == "1")
                 {
-                    command.CommandText = "SELECT b_code FROM Employee WHERE emp_id=@emp_id";
+                    command.CommandText = "SELECT b_code FROM Employee WHERE emp_id=@emp_id" + (UserConfig.crm_type == 2 ? " AND b_code=@b_code" : "");
                     UserConfig.b_code = command.ExecuteScalar().ToString();
 
                     return true;
@@ -145,6 +145,8 @@ namespace crm_cid
             catch (Exception ex)
             {
                 Config.exception(ex, "");
+                connection.Close();
+                return false;
             }
 
             connection.Close();
@@ -301,7 +303,7 @@ LEFT OUTER JOIN (SELECT emp.num,emp.b_code, br.b_name, emp_name FROM Employee as
                         command.Parameters.Clear();
                         command.CommandText = "select p_name from Products where num=@pp_p_num";
                         command.Parameters.AddWithValue("@pp_p_num", row["pp_p_num"]?.ToString());
-                        row["p_name"] = row["p_name"]?.ToString() + " > " + command.ExecuteScalar().ToString();
+                        row["p_name"] = row["p_name"]?.ToString() + " > " + command.ExecuteScalar()?.ToString();
                     }
                 }
 
@@ -352,6 +354,12 @@ LEFT OUTER JOIN (SELECT emp.num,emp.b_code, br.b_name, emp_name FROM Employee as
         {
             if (!disposedValue)
             {
+                if (disposing)
+                {
+                    adapter?.Dispose();
+                    command?.Dispose();
+                    connection?.Dispose();
+                }
                 disposedValue = true;
             }
         }

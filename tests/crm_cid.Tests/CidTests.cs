@@ -4,6 +4,7 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -17,6 +18,18 @@ namespace crm_cid.Tests
         public ApiFixture()
         {
             server.Start();
+            WebRequest.RegisterPrefix(ConfigurationManager.AppSettings["ApiUrl"], new ApiDown());
+        }
+    }
+
+    // isDown 이면 API 요청을 아무도 듣지 않는 포트로 보내, 서버에 닿지 않는 경우를 만듭니다.
+    public class ApiDown : IWebRequestCreate
+    {
+        public static bool isDown;
+
+        public WebRequest Create(Uri uri)
+        {
+            return WebRequest.CreateDefault(isDown ? new Uri("http://127.0.0.1:9/") : uri);
         }
     }
 
@@ -97,6 +110,24 @@ namespace crm_cid.Tests
             Assert.True(DbApi.CheckLoginUser("P001", "manager", "1234"));
             Assert.Equal("kt0101", UserConfig.cid_pass);
 
+            // 서버에 저장하지 못한 달의 비밀번호는 KT 쪽에서도 되돌립니다.
+            StringWriter swOut = new StringWriter();
+            TextWriter twOut = Console.Out;
+            Console.SetOut(swOut);
+            CID_KT cidDown = new CID_KT();
+            ApiDown.isDown = true;
+            try
+            {
+                cidDown.Connect();
+            }
+            finally
+            {
+                ApiDown.isDown = false;
+                Console.SetOut(twOut);
+                cidDown.Disconnect();
+            }
+            Assert.EndsWith("Ktbiz_EventChangePasswd:kt0101", swOut.ToString().Trim());
+
             CID_KT cid = new CID_KT();
             Assert.True(cid.Connect());
             cid.Disconnect();
@@ -117,6 +148,18 @@ namespace crm_cid.Tests
                 frmCID frmUnknown = Ring("010-0000-1111", "201");
                 Assert.Equal("미등록고객님", Find<Label>(frmUnknown, "lblName").Text);
                 Assert.Equal("▪ 미등록 고객님입니다.", Find<Label>(frmUnknown, "lblHistory").Text);
+
+                ApiDown.isDown = true;
+                try
+                {
+                    frmCID frmDown = Ring("010-2222-3333", "201");
+                    Assert.Equal("미등록고객님", Find<Label>(frmDown, "lblName").Text);
+                    frmDown.Close();
+                }
+                finally
+                {
+                    ApiDown.isDown = false;
+                }
 
                 frmMember.Close();
                 frmUnknown.Close();
