@@ -135,7 +135,7 @@ namespace crm_cid
             {
                 //cid 정보 서버
                 mInfo = DbApi.GetUserInfoByPhoneNum(sCaller);
-                mInfo.calle = sCallee;
+                mInfo.callee = sCallee;
                 frmCID frm = new frmCID(mInfo);
                 frm.Top = Config.intFormY;
                 frm.Left = Config.intFormX;

@@ -67,7 +67,7 @@ namespace crm_cid
             { 2, "화미주ITC(pos.solderen.example)"}
         };
 
-        public static Dictionary<int, string> showCid = new Dictionary<int, string>()
+        public static Dictionary<int, string> ShowCidList = new Dictionary<int, string>()
         {
             {0,"사용안함" },
             {10,"10초" },

@@ -38,16 +38,16 @@ namespace crm_cid
                     var ktdataArray = (JArray)result["result_ktdata"];
                     if (ktdataArray.Count > 0)
                     {
-                        if (ktdataArray[0] is JObject objJDan)
+                        if (ktdataArray[0] is JObject objKtdata)
                         {
                             if (UserConfig.crm_type == 1)
                             {
-                                UserConfig.b_code = objJDan.ContainsKey("b_code") ? objJDan["b_code"].ToString() : "";
+                                UserConfig.b_code = objKtdata.ContainsKey("b_code") ? objKtdata["b_code"].ToString() : "";
                             }
-                            UserConfig.b_name = objJDan.ContainsKey("b_name") ? objJDan["b_name"].ToString() : "";
+                            UserConfig.b_name = objKtdata.ContainsKey("b_name") ? objKtdata["b_name"].ToString() : "";
 
-                            UserConfig.cid_user = objJDan.ContainsKey("kt_id") ? objJDan["kt_id"].ToString() : "";
-                            UserConfig.cid_pass = objJDan.ContainsKey("kt_passwd") ? objJDan["kt_passwd"].ToString() : "";
+                            UserConfig.cid_user = objKtdata.ContainsKey("kt_id") ? objKtdata["kt_id"].ToString() : "";
+                            UserConfig.cid_pass = objKtdata.ContainsKey("kt_passwd") ? objKtdata["kt_passwd"].ToString() : "";
 
                             return true;
                         }
@@ -269,7 +269,7 @@ namespace crm_cid
 
     public class MemberInfo
     {
-        public string calle { get; set; }
+        public string callee { get; set; }
         public string o_num { get; set; }
         public string mb_name { get; set; }
         public string mb_phone { get; set; }
@@ -280,12 +280,12 @@ namespace crm_cid
 
         public override string ToString()
         {
-            return string.Format("o_num = {0},\r\nmb_name = {1},\r\nmb_phone = {2},\r\nu_num = {3},\r\nreg_date = {4},\r\nuser_history = {5},\r\ncalle = {6}\r\n", o_num, mb_name, mb_phone, u_num, reg_date, user_history, calle);
+            return string.Format("o_num = {0},\r\nmb_name = {1},\r\nmb_phone = {2},\r\nu_num = {3},\r\nreg_date = {4},\r\nuser_history = {5},\r\ncallee = {6}\r\n", o_num, mb_name, mb_phone, u_num, reg_date, user_history, callee);
         }
 
         public string ToLogString()
         {
-            return string.Format("[{7}] o_num = {0}, mb_name = {1}, mb_phone = {2}, u_num = {3}, reg_date = {4}, user_history = {5}, calle = {6}", o_num, mb_name, mb_phone, u_num, reg_date, user_history, calle, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            return string.Format("[{7}] o_num = {0}, mb_name = {1}, mb_phone = {2}, u_num = {3}, reg_date = {4}, user_history = {5}, callee = {6}", o_num, mb_name, mb_phone, u_num, reg_date, user_history, callee, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
         }
     }
 }

@@ -131,7 +131,7 @@ namespace crm_cid
             return false;
         }
 
-        public bool ChagePasswd(string strPassNow)
+        public bool ChangePasswd(string strPassNow)
         {
             try
             {

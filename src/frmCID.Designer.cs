@@ -31,7 +31,7 @@ namespace crm_cid
             this.components = new System.ComponentModel.Container();
             this.lblName = new System.Windows.Forms.Label();
             this.lblPhone = new System.Windows.Forms.Label();
-            this.lblCalle = new System.Windows.Forms.Label();
+            this.lblCallee = new System.Windows.Forms.Label();
             this.lblRegDate = new System.Windows.Forms.Label();
             this.lblHistory = new System.Windows.Forms.Label();
             this.btnClose = new System.Windows.Forms.Button();
@@ -54,12 +54,12 @@ namespace crm_cid
             this.lblPhone.Size = new System.Drawing.Size(296, 20);
             this.lblPhone.TabIndex = 1;
             // 
-            // lblCalle
+            // lblCallee
             // 
-            this.lblCalle.Location = new System.Drawing.Point(12, 64);
-            this.lblCalle.Name = "lblCalle";
-            this.lblCalle.Size = new System.Drawing.Size(296, 18);
-            this.lblCalle.TabIndex = 2;
+            this.lblCallee.Location = new System.Drawing.Point(12, 64);
+            this.lblCallee.Name = "lblCallee";
+            this.lblCallee.Size = new System.Drawing.Size(296, 18);
+            this.lblCallee.TabIndex = 2;
             // 
             // lblRegDate
             // 
@@ -99,7 +99,7 @@ namespace crm_cid
             this.Controls.Add(this.btnClose);
             this.Controls.Add(this.lblHistory);
             this.Controls.Add(this.lblRegDate);
-            this.Controls.Add(this.lblCalle);
+            this.Controls.Add(this.lblCallee);
             this.Controls.Add(this.lblPhone);
             this.Controls.Add(this.lblName);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
@@ -116,7 +116,7 @@ namespace crm_cid
 
         private System.Windows.Forms.Label lblName;
         private System.Windows.Forms.Label lblPhone;
-        private System.Windows.Forms.Label lblCalle;
+        private System.Windows.Forms.Label lblCallee;
         private System.Windows.Forms.Label lblRegDate;
         private System.Windows.Forms.Label lblHistory;
         private System.Windows.Forms.Button btnClose;

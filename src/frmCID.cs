@@ -11,7 +11,7 @@ namespace crm_cid
 
             lblName.Text = mInfo.mb_name;
             lblPhone.Text = mInfo.mb_phone;
-            lblCalle.Text = "수신번호 : " + mInfo.calle;
+            lblCallee.Text = "수신번호 : " + mInfo.callee;
             lblRegDate.Text = "등록일 : " + mInfo.reg_date;
             lblHistory.Text = mInfo.user_history;
 

@@ -15,7 +15,7 @@ namespace crm_cid
             cboCrmType.DisplayMember = cboShowCid.DisplayMember = "Value";
             cboCrmType.ValueMember = cboShowCid.ValueMember = "Key";
             cboCrmType.DataSource = Config.CrmTypeList.ToList();
-            cboShowCid.DataSource = Config.showCid.ToList();
+            cboShowCid.DataSource = Config.ShowCidList.ToList();
         }
 
         private void btnLogin_Click(object sender, EventArgs e)
