@@ -60,7 +60,7 @@ namespace crm_cid
 
         private void Ktbiz_EventConnect(int nResult)
         {
-            Console.WriteLine("Ktbiz_EventConnect:" + strLoginResult(Convert.ToInt32(nResult)));
+            Console.WriteLine("Ktbiz_EventConnect:" + strLoginResult(nResult));
         }
 
         private void Ktbiz_EventChangePasswd(string sPasswd)

@@ -22,7 +22,7 @@ namespace crm_cid
         public static bool CheckLoginUser(string strBcode, string strId, string strPass)
         {
             JObject obj = new JObject();
-            obj.Add("crm_type", ApiCrmType[UserConfig.crm_type].ToString());
+            obj.Add("crm_type", ApiCrmType[UserConfig.crm_type]);
             obj.Add("str_type", "login_info");
             obj.Add("b_code", strBcode);
             obj.Add("str_id", strId);
@@ -64,7 +64,7 @@ namespace crm_cid
         public static bool KTPasswordChange(string strBcode, string strPass)
         {
             JObject obj = new JObject();
-            obj.Add("crm_type", ApiCrmType[UserConfig.crm_type].ToString());
+            obj.Add("crm_type", ApiCrmType[UserConfig.crm_type]);
             obj.Add("str_type", "pass_change");
             obj.Add("b_code", strBcode);
             obj.Add("str_pass", strPass);
@@ -93,9 +93,7 @@ namespace crm_cid
 
             request.Method = "POST";
             request.ContentType = "application/json";
-            string data = "";
-
-            data = JsonConvert.SerializeObject(objData);
+            string data = JsonConvert.SerializeObject(objData);
 
             try
             {
@@ -184,7 +182,7 @@ namespace crm_cid
             strCidNumber = strCidNumber.Replace("-", "");
 
             JObject obj = new JObject();
-            obj.Add("crm_type", ApiCrmType[UserConfig.crm_type].ToString());
+            obj.Add("crm_type", ApiCrmType[UserConfig.crm_type]);
             obj.Add("str_type", "user_info");
             obj.Add("b_code", UserConfig.b_code);
             obj.Add("cid_number", strCidNumber);
@@ -256,7 +254,7 @@ namespace crm_cid
         public static void UpdateCIDCallResult(string strCaller, string strType, string strLogNum)
         {
             JObject obj = new JObject();
-            obj.Add("crm_type", ApiCrmType[UserConfig.crm_type].ToString());
+            obj.Add("crm_type", ApiCrmType[UserConfig.crm_type]);
             obj.Add("str_type", "log_update");
             obj.Add("b_code", UserConfig.b_code);
             obj.Add("type", strType);

@@ -11,7 +11,6 @@ namespace crm_cid
 {
     public class DbMysql : IDisposable
     {
-        private DataTable dt;
         private MySqlConnection connection;
         private MySqlCommand command;
         private MySqlDataAdapter adapter;
@@ -237,7 +236,7 @@ namespace crm_cid
                     }
                     if (i > 1)
                     {
-                        mInfo.mb_name += " 외" + (i - 1).ToString() + "명";
+                        mInfo.mb_name += " 외" + (i - 1) + "명";
                     }
                 }
                 catch (Exception ex)
